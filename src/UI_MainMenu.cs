@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DataModel;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SocialPlatforms.Impl;
@@ -666,7 +665,7 @@ public class UI_MainMenu : MonoBehaviour
 
                 break;
             case 12:
-                if (GameData.instance.TrackNum > 20)
+                if (GameData.instance.TrackNum >= 20)
                 {
                     childObj1.SetActive(true);
                     childObj2.SetActive(false);

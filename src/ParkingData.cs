@@ -1,0 +1,7 @@
+/// <summary>The parking lot's state.</summary>
+public class ParkingData
+{
+    public static ParkingData parkingData = new ParkingData();
+
+    public int currentGrade;
+}
