@@ -1,0 +1,146 @@
+// The host's part: what loading the Unity scene does for these scripts. It builds the objects the
+// scripts look up, under the names they use, sets their serialized fields while they are still
+// inactive, registers the assets and prefabs (blank placeholder sprites and clips), wires each
+// button to its handler, and activates the managers before the menu.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene
+{
+    public static void Load()
+    {
+        PlayerLoop.Reset();
+        Resources.Register("Texture/UI/mainMenu/zjm_w3", Blank("zjm_w3"));
+        Resources.Register("Texture/UI/mainMenu/zjm_rw2", Blank("zjm_rw2"));
+        GameObject camera = Node("Main Camera", null);
+        Camera.main = camera.AddComponent<Camera>();
+        camera.SetActive(true);
+
+        GameObject managers = Managers();
+        GameObject menu = Menu();
+        managers.SetActive(true);
+        menu.SetActive(true);
+        // The tutorial is over at step 49: its hint is hidden, and the map shows the shops bought.
+        UI_Teach.Instance.gameObject.SetActive(false);
+        MarketManager.Instance.FlashMap();
+    }
+
+    private static GameObject Managers()
+    {
+        GameObject root = Node("Managers", null);
+        Node("Teach", root).AddComponent<Teach>().CurTeachStatus = 49;
+        Node("UI_Teach", root).AddComponent<UI_Teach>();
+        Node("AndroidTouch", root).AddComponent<AndroidTouch>();
+        Node("UI_ProfitBanner", root, 320, 1100).AddComponent<UI_ProfitBanner>();
+        Node("UICalledManager", root).AddComponent<UICalledManager>();
+
+        MarketManager market = Node("MarketManager", root).AddComponent<MarketManager>();
+        market.EffectManager = Node("EffectManager", root).transform;
+        market.ShopList = new GameObject[11];
+        for (int i = 0; i < 11; i++)
+        {
+            market.ShopList[i] = Node("Shop" + (i + 1), market.gameObject, 100 * i, 500);
+            market.ShopList[i].AddComponent<Shop>().index = i;
+        }
+
+        FullScreenMaskManager mask = Node("FullScreenMaskManager", root).AddComponent<FullScreenMaskManager>();
+        mask.mask = Node("Mask", mask.gameObject);
+        mask.top = Node("Top", mask.mask).AddComponent<Image>();
+        mask.bottom = Node("Bottom", mask.mask).AddComponent<Image>();
+        mask.mask.SetActive(false);
+
+        VipCarManager vipCar = Node("VipCarManager", root).AddComponent<VipCarManager>();
+        vipCar.Spawnpool = Node("Pool", vipCar.gameObject).AddComponent<SpawnPool>();
+
+        GameObject sound = Node("Sound", root);
+        Sound player = sound.AddComponent<Sound>();
+        player.source = sound.AddComponent<AudioSource>();
+        player.clips = new[] { Clip("6"), Clip("8"), Clip("10") };
+        return root;
+    }
+
+    private static GameObject Menu()
+    {
+        GameObject root = Node("UI_MainMenu", null);
+        UI_MainMenu menu = root.AddComponent<UI_MainMenu>();
+        GameObject bg = Node("BG", root);
+        menu.Task = MenuButton("BT_Task", bg, 560, 700, menu, "TaskClick");
+        Node("complete", menu.Task.gameObject).AddComponent<Image>().gameObject.SetActive(false);
+        Node("imcomplete", menu.Task.gameObject).AddComponent<Image>();
+        menu.NewCity = MenuButton("BT_NewCity", bg, 560, 850, menu, "NewCityClick");
+        Node("complete", menu.NewCity.gameObject).AddComponent<Image>();
+        Node("imcomplete", menu.NewCity.gameObject).AddComponent<Image>();
+        menu.Manager = MenuButton("BT_Manager", bg, 80, 40, menu, "ManagerClick");
+        Label("Text", menu.Manager.gameObject, "经理");
+        menu.managerState = menu.Manager.image;
+        menu.origin = menu.Manager.image.sprite = Blank("manager");
+        menu.managerComplete = Blank("managerComplete");
+        menu.BuyEpicUpdate = MenuButton("BT_BuyEpicUpdate", bg, 200, 40, menu, "BuyEpicUpdateClick");
+        menu.Settings = MenuButton("BT_Settings", bg, 600, 1080, menu, "SettingsClick");
+        menu.Stastistics = MenuButton("BT_Stastistics", bg, 440, 40, menu, "StastisticsClick");
+        menu.WatchVideo = MenuButton("BT_WatchVideo", bg, 320, 40, menu, "WatchVideoClick");
+        menu.GoToStore = MenuButton("BT_GoToStore", bg, 560, 40, null, null);
+
+        menu.dontHaveAd = Node("DontHaveAd", bg, 320, 120);
+        menu.haveAd = Node("HaveAd", bg, 320, 120);
+        Label("Time", menu.haveAd, "00小时00分钟");
+
+        menu.BusEvent = MenuButton("BT_BusEvent", bg, 495, 820, menu, "CheckEvent", 0);
+        menu.ExpressCheckoutEvent = MenuButton("BT_ExpressCheckoutEvent", bg, 495, 986, menu, "CheckEvent", 1);
+        menu.FastTrackCashierEvent = MenuButton("BT_FastTrackCashierEvent", bg, 495, 1152, menu, "CheckEvent", 2);
+        menu.AdvertisementEvent = MenuButton("BT_AdvertisementEvent", bg, 495, 1318, menu, "CheckEvent", 3);
+        menu.target = Node("BusTarget", bg, 560, 820).transform;
+        menu.Expresstarget = Node("ExpressTarget", bg, 560, 986).transform;
+        menu.FastTrackCashiertarget = Node("FastTrackCashierTarget", bg, 560, 1152).transform;
+        menu.AdvertisementTarget = Node("AdvertisementTarget", bg, 560, 1318).transform;
+
+        menu.expressCheckoutTimeGo = Node("ExpressCheckoutTime", bg, 430, 986);
+        menu.expressCheckoutTimeText = Label("Text", menu.expressCheckoutTimeGo, "0:00");
+        menu.fastTrackCashierTimeGo = Node("FastTrackCashierTime", bg, 430, 1152);
+        menu.fastTrackCashierTimeText = Label("Text", menu.fastTrackCashierTimeGo, "0:00");
+        return root;
+    }
+
+    /// <summary>A new object; a root starts inactive so that its fields can be set before Awake.</summary>
+    public static GameObject Node(string name, GameObject parent, float x = 0, float y = 0)
+    {
+        GameObject node = new GameObject(name);
+        if (parent == null)
+        {
+            node.SetActive(false);
+        }
+        node.transform.SetParent(parent?.transform, false);
+        node.transform.localPosition = new Vector3(x, y, 0);
+        return node;
+    }
+
+    public static Text Label(string name, GameObject parent, string text)
+    {
+        Text label = Node(name, parent).AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    /// <summary>A button with its Image, whose click calls method(argument) on target.</summary>
+    public static Button MenuButton(string name, GameObject parent, float x, float y, MonoBehaviour target,
+        string method, int? argument = null)
+    {
+        GameObject node = Node(name, parent, x, y);
+        node.AddComponent<Image>().sprite = Blank(name);
+        Button button = node.AddComponent<Button>();
+        button.onClickTarget = target;
+        button.onClickMethod = method;
+        button.onClickArgument = argument;
+        return button;
+    }
+
+    public static Sprite Blank(string name)
+    {
+        return new Sprite { name = name };
+    }
+
+    private static AudioClip Clip(string name)
+    {
+        return new AudioClip { name = name };
+    }
+}
