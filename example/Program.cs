@@ -59,6 +59,9 @@ public static class Program
                 return "";
             case "get":
                 return Format(Member(args[0], null)) + "\n";
+            case "open" when rest == "office":
+                Object.Instantiate(Scene.OfficePrefab, UICalledManager.Instance.transform);
+                return "";
             case "wait":
                 PlayerLoop.Run(float.Parse(rest, CultureInfo.InvariantCulture));
                 return "";

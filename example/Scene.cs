@@ -7,6 +7,9 @@ using UnityEngine.UI;
 
 public static class Scene
 {
+    /// <summary>The office panel, opened by a tap on the map that this project doesn't hold.</summary>
+    public static GameObject OfficePrefab;
+
     public static void Load()
     {
         PlayerLoop.Reset();
@@ -16,6 +19,7 @@ public static class Scene
         Camera.main = camera.AddComponent<Camera>();
         camera.SetActive(true);
 
+        OfficePrefab = Office();
         GameObject managers = Managers();
         GameObject menu = Menu();
         managers.SetActive(true);
@@ -98,6 +102,39 @@ public static class Scene
         menu.expressCheckoutTimeText = Label("Text", menu.expressCheckoutTimeGo, "0:00");
         menu.fastTrackCashierTimeGo = Node("FastTrackCashierTime", bg, 430, 1152);
         menu.fastTrackCashierTimeText = Label("Text", menu.fastTrackCashierTimeGo, "0:00");
+        return root;
+    }
+
+    /// <summary>A root holding the UI_Office object, whose Back removes the root.</summary>
+    private static GameObject Office()
+    {
+        GameObject root = Node("UI_Office", null);
+        GameObject panel = Node("Office", root);
+        UI_Office office = panel.AddComponent<UI_Office>();
+        office.enabledSprite = Blank("enabled");
+        office.completeSprite = Blank("complete");
+        panel.AddComponent<Image>();
+        GameObject content = Node("Content", Node("Viewport", Node("Scroll View", panel)));
+        content.transform.parent.parent.gameObject.AddComponent<ScrollRect>();
+        var costs = new Text[12];
+        var highlights = new GameObject[12];
+        for (int i = 1; i < 12; i++)
+        {
+            GameObject grid = Node("grid" + i, content, 0, 1000 - 90 * i);
+            Button button = MenuButton("Button", grid, 0, 0, office, "Build", i);
+            button.image.sprite = Blank("locked");
+            costs[i] = Label("cost", button.gameObject, "");
+            highlights[i] = Node("highlight", button.gameObject);
+            highlights[i].SetActive(false);
+            Node("logo", grid).AddComponent<Image>();
+            office.IconSprite[i - 1] = Blank("icon" + i);
+        }
+        (office.cost2, office.cost3, office.cost4, office.cost5, office.cost6) = (costs[2], costs[3], costs[4], costs[5], costs[6]);
+        (office.cost7, office.cost8, office.cost9, office.cost10, office.cost11) = (costs[7], costs[8], costs[9], costs[10], costs[11]);
+        (office.bt2, office.bt3, office.bt4, office.bt5, office.bt6) = (highlights[2], highlights[3], highlights[4], highlights[5], highlights[6]);
+        (office.bt7, office.bt8, office.bt9, office.bt10, office.bt11) = (highlights[7], highlights[8], highlights[9], highlights[10], highlights[11]);
+        MenuButton("BT_back", panel, 560, 1080, office, "Back");
+        office.BT_goToStastistics = MenuButton("BT_goToStastistics", panel, 80, 1080, office, "GoToStastistics");
         return root;
     }
 
