@@ -36,7 +36,7 @@ public static class Scene
         Node("UI_Teach", root).AddComponent<UI_Teach>();
         Node("AndroidTouch", root).AddComponent<AndroidTouch>();
         Node("UI_ProfitBanner", root, 320, 1100).AddComponent<UI_ProfitBanner>();
-        Node("UICalledManager", root).AddComponent<UICalledManager>();
+        Node("UICalledManager", root).AddComponent<UICalledManager>().Panels[16] = TaskPanel();
 
         MarketManager market = Node("MarketManager", root).AddComponent<MarketManager>();
         market.EffectManager = Node("EffectManager", root).transform;
@@ -55,6 +55,7 @@ public static class Scene
 
         VipCarManager vipCar = Node("VipCarManager", root).AddComponent<VipCarManager>();
         vipCar.Spawnpool = Node("Pool", vipCar.gameObject).AddComponent<SpawnPool>();
+        vipCar.Spawnpool.prefabs = new[] { Effect("ScattersMoneyShow"), Effect("ScattersDiamondShow") };
 
         GameObject sound = Node("Sound", root);
         Sound player = sound.AddComponent<Sound>();
@@ -102,6 +103,41 @@ public static class Scene
         menu.expressCheckoutTimeText = Label("Text", menu.expressCheckoutTimeGo, "0:00");
         menu.fastTrackCashierTimeGo = Node("FastTrackCashierTime", bg, 430, 1152);
         menu.fastTrackCashierTimeText = Label("Text", menu.fastTrackCashierTimeGo, "0:00");
+        return root;
+    }
+
+    /// <summary>The mission panel; its number texts hold "0" until a mission is loaded.</summary>
+    private static GameObject TaskPanel()
+    {
+        GameObject root = Node("UI_Task", null);
+        UI_Task task = root.AddComponent<UI_Task>();
+        task.slider = Node("Slider", root).AddComponent<Slider>();
+        task.taskName = Label("TaskName", root, "");
+        task.taskDescription = Label("TaskDescription", root, "");
+        task.minText = Label("Min", root, "0");
+        task.maxText = Label("Max", root, "0");
+        task.rewardImage = Node("RewardImage", root).AddComponent<Image>();
+        task.rewardNum = Label("RewardNum", root, "0");
+        task.state = Node("State", root).AddComponent<Image>();
+        task.getReward = MenuButton("BT_GetReward", root, 320, 300, task, "GetReward");
+        task.task = Node("task", root);
+        task.goToStore = MenuButton("BT_GoToStore", root, 120, 200, task, "GoToStore");
+        task.back = MenuButton("BT_Back", root, 560, 1000, task, "Close");
+        task.completeSprite = Blank("getReward");
+        task.imcompleteSprite = Blank("getRewardGrey");
+        task.completeLogo = Blank("done");
+        task.imcompleteLogo = Blank("notDone");
+        task.type1Img = Blank("cash");
+        task.type2Img = Blank("diamond");
+        return root;
+    }
+
+    /// <summary>A reward effect: the particles and the amount.</summary>
+    private static GameObject Effect(string name)
+    {
+        GameObject root = Node(name, null);
+        Node("ScattersMoney", root).AddComponent<ParticleSystem>();
+        Node("Money", root).AddComponent<TMPro.TextMeshPro>();
         return root;
     }
 
