@@ -69,31 +69,31 @@ public static class Scene
         GameObject root = Node("UI_MainMenu", null);
         UI_MainMenu menu = root.AddComponent<UI_MainMenu>();
         GameObject bg = Node("BG", root);
-        menu.Task = MenuButton("BT_Task", bg, 560, 700, menu, "TaskClick");
+        menu.Task = WiredButton("BT_Task", bg, 560, 700, menu, "TaskClick");
         Node("complete", menu.Task.gameObject).AddComponent<Image>().gameObject.SetActive(false);
         Node("imcomplete", menu.Task.gameObject).AddComponent<Image>();
-        menu.NewCity = MenuButton("BT_NewCity", bg, 560, 850, menu, "NewCityClick");
+        menu.NewCity = WiredButton("BT_NewCity", bg, 560, 850, menu, "NewCityClick");
         Node("complete", menu.NewCity.gameObject).AddComponent<Image>();
         Node("imcomplete", menu.NewCity.gameObject).AddComponent<Image>();
-        menu.Manager = MenuButton("BT_Manager", bg, 80, 40, menu, "ManagerClick");
+        menu.Manager = WiredButton("BT_Manager", bg, 80, 40, menu, "ManagerClick");
         Label("Text", menu.Manager.gameObject, "经理");
         menu.managerState = menu.Manager.image;
         menu.origin = menu.Manager.image.sprite = Blank("manager");
         menu.managerComplete = Blank("managerComplete");
-        menu.BuyEpicUpdate = MenuButton("BT_BuyEpicUpdate", bg, 200, 40, menu, "BuyEpicUpdateClick");
-        menu.Settings = MenuButton("BT_Settings", bg, 600, 1080, menu, "SettingsClick");
-        menu.Stastistics = MenuButton("BT_Stastistics", bg, 440, 40, menu, "StastisticsClick");
-        menu.WatchVideo = MenuButton("BT_WatchVideo", bg, 320, 40, menu, "WatchVideoClick");
-        menu.GoToStore = MenuButton("BT_GoToStore", bg, 560, 40, null, null);
+        menu.BuyEpicUpdate = WiredButton("BT_BuyEpicUpdate", bg, 200, 40, menu, "BuyEpicUpdateClick");
+        menu.Settings = WiredButton("BT_Settings", bg, 600, 1080, menu, "SettingsClick");
+        menu.Stastistics = WiredButton("BT_Stastistics", bg, 440, 40, menu, "StastisticsClick");
+        menu.WatchVideo = WiredButton("BT_WatchVideo", bg, 320, 40, menu, "WatchVideoClick");
+        menu.GoToStore = WiredButton("BT_GoToStore", bg, 560, 40, null, null);
 
         menu.dontHaveAd = Node("DontHaveAd", bg, 320, 120);
         menu.haveAd = Node("HaveAd", bg, 320, 120);
         Label("Time", menu.haveAd, "00小时00分钟");
 
-        menu.BusEvent = MenuButton("BT_BusEvent", bg, 495, 820, menu, "CheckEvent", 0);
-        menu.ExpressCheckoutEvent = MenuButton("BT_ExpressCheckoutEvent", bg, 495, 986, menu, "CheckEvent", 1);
-        menu.FastTrackCashierEvent = MenuButton("BT_FastTrackCashierEvent", bg, 495, 1152, menu, "CheckEvent", 2);
-        menu.AdvertisementEvent = MenuButton("BT_AdvertisementEvent", bg, 495, 1318, menu, "CheckEvent", 3);
+        menu.BusEvent = WiredButton("BT_BusEvent", bg, 495, 820, menu, "CheckEvent", 0);
+        menu.ExpressCheckoutEvent = WiredButton("BT_ExpressCheckoutEvent", bg, 495, 986, menu, "CheckEvent", 1);
+        menu.FastTrackCashierEvent = WiredButton("BT_FastTrackCashierEvent", bg, 495, 1152, menu, "CheckEvent", 2);
+        menu.AdvertisementEvent = WiredButton("BT_AdvertisementEvent", bg, 495, 1318, menu, "CheckEvent", 3);
         menu.target = Node("BusTarget", bg, 560, 820).transform;
         menu.Expresstarget = Node("ExpressTarget", bg, 560, 986).transform;
         menu.FastTrackCashiertarget = Node("FastTrackCashierTarget", bg, 560, 1152).transform;
@@ -119,10 +119,10 @@ public static class Scene
         task.rewardImage = Node("RewardImage", root).AddComponent<Image>();
         task.rewardNum = Label("RewardNum", root, "0");
         task.state = Node("State", root).AddComponent<Image>();
-        task.getReward = MenuButton("BT_GetReward", root, 320, 300, task, "GetReward");
+        task.getReward = WiredButton("BT_GetReward", root, 320, 300, task, "GetReward");
         task.task = Node("task", root);
-        task.goToStore = MenuButton("BT_GoToStore", root, 120, 200, task, "GoToStore");
-        task.back = MenuButton("BT_Back", root, 560, 1000, task, "Close");
+        task.goToStore = WiredButton("BT_GoToStore", root, 120, 200, task, "GoToStore");
+        task.back = WiredButton("BT_Back", root, 560, 1000, task, "Close");
         task.completeSprite = Blank("getReward");
         task.imcompleteSprite = Blank("getRewardGrey");
         task.completeLogo = Blank("done");
@@ -157,7 +157,7 @@ public static class Scene
         for (int i = 1; i < 12; i++)
         {
             GameObject grid = Node("grid" + i, content, 0, 1000 - 90 * i);
-            Button button = MenuButton("Button", grid, 0, 0, office, "Build", i);
+            Button button = WiredButton("Button", grid, 0, 0, office, "Build", i);
             button.image.sprite = Blank("locked");
             costs[i] = Label("cost", button.gameObject, "");
             highlights[i] = Node("highlight", button.gameObject);
@@ -169,8 +169,8 @@ public static class Scene
         (office.cost7, office.cost8, office.cost9, office.cost10, office.cost11) = (costs[7], costs[8], costs[9], costs[10], costs[11]);
         (office.bt2, office.bt3, office.bt4, office.bt5, office.bt6) = (highlights[2], highlights[3], highlights[4], highlights[5], highlights[6]);
         (office.bt7, office.bt8, office.bt9, office.bt10, office.bt11) = (highlights[7], highlights[8], highlights[9], highlights[10], highlights[11]);
-        MenuButton("BT_back", panel, 560, 1080, office, "Back");
-        office.BT_goToStastistics = MenuButton("BT_goToStastistics", panel, 80, 1080, office, "GoToStastistics");
+        WiredButton("BT_back", panel, 560, 1080, office, "Back");
+        office.BT_goToStastistics = WiredButton("BT_goToStastistics", panel, 80, 1080, office, "GoToStastistics");
         return root;
     }
 
@@ -187,7 +187,7 @@ public static class Scene
         return node;
     }
 
-    public static Text Label(string name, GameObject parent, string text)
+    private static Text Label(string name, GameObject parent, string text)
     {
         Text label = Node(name, parent).AddComponent<Text>();
         label.text = text;
@@ -195,7 +195,7 @@ public static class Scene
     }
 
     /// <summary>A button with its Image, whose click calls method(argument) on target.</summary>
-    public static Button MenuButton(string name, GameObject parent, float x, float y, MonoBehaviour target,
+    private static Button WiredButton(string name, GameObject parent, float x, float y, MonoBehaviour target,
         string method, int? argument = null)
     {
         GameObject node = Node(name, parent, x, y);
@@ -207,7 +207,7 @@ public static class Scene
         return button;
     }
 
-    public static Sprite Blank(string name)
+    private static Sprite Blank(string name)
     {
         return new Sprite { name = name };
     }
