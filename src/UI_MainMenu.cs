@@ -468,10 +468,10 @@ public class UI_MainMenu : MonoBehaviour
     /// </summary>
     public void StopAllEvent()
     {
-        StopCoroutine("CheckEvent1");
-        StopCoroutine("CheckEvent2");
-        StopCoroutine("CheckEvent3");
-        StopCoroutine("CheckEvent4");
+        CancelInvoke("CheckEvent1");
+        CancelInvoke("CheckEvent2");
+        CancelInvoke("CheckEvent3");
+        CancelInvoke("CheckEvent4");
         BusEvent.gameObject.SetActive(false);
         ExpressCheckoutEvent.gameObject.SetActive(false);
         FastTrackCashierEvent.gameObject.SetActive(false);

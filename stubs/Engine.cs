@@ -289,6 +289,11 @@ namespace UnityEngine
             calls.Clear();
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            calls.RemoveAll(c => c.name == methodName);
+        }
+
         internal void Message(string name)
         {
             Method(name)?.Invoke(this, null);

@@ -145,6 +145,9 @@ public class MainMenuTests
         Menu.StopAllEvent();
         Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
             name => Play.Shown("BG/BT_" + name + "Event"));
+        PlayerLoop.Run(240);
+        Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
+            name => Play.Shown("BG/BT_" + name + "Event"));
     }
 
     [Fact]
