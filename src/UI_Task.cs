@@ -217,8 +217,9 @@ public class UI_Task : MonoBehaviour
             // Must follow the increment, since it reads the claimed mission at completeCount - 1.
             GetMoneyEffect();
             // Loads the next mission, which needs an entry at the new count. When the last mission
-            // has been claimed, datalist has no entry at that index.
-            loadMissionData(GameData.instance.completeCount);
+            // has been claimed, datalist has no entry at that index, so nothing is loaded.
+            if (GameData.instance.completeCount < datalist.Count)
+                loadMissionData(GameData.instance.completeCount);
             UI_MainMenu.Instance.OriginState();
             UI_MainMenu.Instance.Task1();
             // The panel is only deactivated here. StopEff destroys it later through Invoke.

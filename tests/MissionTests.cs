@@ -85,6 +85,23 @@ public class MissionTests
     }
 
     [Fact]
+    public void ClaimingTheLastMissionPaysItAndClosesThePanel()
+    {
+        Play.NewGame();
+        GameData.Instance.completeCount = 38;
+        GameData.Instance.CounterNum = 10;
+        Play.Load();
+        Assert.True(Play.Shown("BG/BT_Task/complete"));
+        OpenMissions();
+        Play.Tap("UI_Task/BT_GetReward");
+        Assert.Equal(39000, GameData.Instance.Cash);
+        Assert.Equal(39, Play.Reloaded().completeCount);
+        Assert.False(Play.Shown("UI_Task"));
+        Assert.False(Play.Shown("BG/BT_Task/complete"));
+        Assert.True(Play.Shown("BG/BT_Task/imcomplete"));
+    }
+
+    [Fact]
     public void CloseAndGoToStoreGiveBackControl()
     {
         Play.Start();
