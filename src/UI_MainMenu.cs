@@ -399,6 +399,7 @@ public class UI_MainMenu : MonoBehaviour
         BusEvent.gameObject.SetActive(false);
         ExpressCheckoutEvent.gameObject.SetActive(false);
         FastTrackCashierEvent.gameObject.SetActive(false);
+        AdvertisementEvent.gameObject.SetActive(false);
         AllClear();
         
         CancelInvoke();
