@@ -416,33 +416,41 @@ public class UI_MainMenu : MonoBehaviour
         var pos1 = target.position;
         pos1 = this.Task.transform.position;
         pos1.y = pos1.y + 120f;
+        target.position = pos1;
 
         var pos2 = BusEvent.transform.position;
         pos2 = pos1;
         pos2.x = pos2.x - 65f;
+        BusEvent.transform.position = pos2;
         
         var pos3 = Expresstarget.transform.position;
         pos3 = pos1;
         pos3.y = pos3.y + 166f;
+        Expresstarget.transform.position = pos3;
         
         var pos4 = ExpressCheckoutEvent.transform.position;
         pos4 = pos3;
         pos4.x = pos4.x - 65f;
+        ExpressCheckoutEvent.transform.position = pos4;
         
         // 收银台
         var pos5 = FastTrackCashiertarget.transform.position;
         pos5 = pos3;
         pos5.y = pos5.y + 166f;
+        FastTrackCashiertarget.transform.position = pos5;
         var pos6 = FastTrackCashierEvent.transform.position;
         pos6 = pos5;
         pos6.x = pos6.x - 65f;
+        FastTrackCashierEvent.transform.position = pos6;
         
         var pos7 = AdvertisementTarget.transform.position;
         pos7 = pos5;
         pos7.y = pos7.y + 166f;
+        AdvertisementTarget.transform.position = pos7;
         var pos8 = AdvertisementEvent.transform.position;
         pos8 = pos7;
         pos8.x = pos8.x - 65f;
+        AdvertisementEvent.transform.position = pos8;
     }
 
     /// <summary>
