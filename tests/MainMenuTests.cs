@@ -6,6 +6,12 @@ public class MainMenuTests
 {
     private static UI_MainMenu Menu => UI_MainMenu.Instance;
 
+    private static void AssertNoEventShown()
+    {
+        Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
+            name => Play.Shown("BG/BT_" + name + "Event"));
+    }
+
     [Fact]
     public void AdCountdownResumesFromTheSaveLessTheTimeAwayAndResetsAdTimesAtZero()
     {
@@ -143,11 +149,9 @@ public class MainMenuTests
         PlayerLoop.Step();
         Assert.True(Play.Shown("BG/BT_AdvertisementEvent"));
         Menu.StopAllEvent();
-        Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
-            name => Play.Shown("BG/BT_" + name + "Event"));
+        AssertNoEventShown();
         PlayerLoop.Run(240);
-        Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
-            name => Play.Shown("BG/BT_" + name + "Event"));
+        AssertNoEventShown();
     }
 
     [Fact]
@@ -180,8 +184,7 @@ public class MainMenuTests
         Menu.StartEvent4();
         Menu.TeachIsOver = true;
         PlayerLoop.Run(60);
-        Assert.DoesNotContain(new[] { "Bus", "ExpressCheckout", "FastTrackCashier", "Advertisement" },
-            name => Play.Shown("BG/BT_" + name + "Event"));
+        AssertNoEventShown();
     }
 
     [Fact]
