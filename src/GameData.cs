@@ -68,7 +68,6 @@ public class GameData
     // Not saved
     public int TimeDifference;
     public bool IsOPPO = false;
-    public int FixWidht = 640;
     public float ExpressCheckoutCountDown;
     public float FastTrackCashierCountDown;
     public BigInteger profitPerMinute;

@@ -124,11 +124,11 @@ public class UI_MainMenu : MonoBehaviour
         if (GameData.instance.AdDurantionTime > 0)
         {
             dontHaveAd.SetActive(false);
-            haveAd.SetActive(GameData.Instance.IsOPPO ? false : true);
+            haveAd.SetActive(!GameData.Instance.IsOPPO);
         }
         else
         {
-            dontHaveAd.SetActive(GameData.Instance.IsOPPO ? false : true);
+            dontHaveAd.SetActive(!GameData.Instance.IsOPPO);
             haveAd.SetActive(false);
         }
 
@@ -351,10 +351,6 @@ public class UI_MainMenu : MonoBehaviour
         uiMainMenuPos.y = uiMainMenuPos.y + (Screen.height - MarketManager.Instance.FixScreenHeigit) / 2;
         transform.position = uiMainMenuPos;
 
-        float uiHeigit = MarketManager.Instance.FixScreenHeigit;
-        float height = (Screen.height - MarketManager.Instance.FixScreenHeigit) / 2;
-        
-
         Vector3 posTem = Settings.transform.position;
         posTem.y = 10;
         Settings.transform.position = posTem;
@@ -411,46 +407,36 @@ public class UI_MainMenu : MonoBehaviour
     /// </summary>
     public void FixEventPos()
     {
-        float test = GameData.Instance.FixWidht * 1f / 640;
-        float testRec = GameData.Instance.FixWidht;
-        var pos1 = target.position;
-        pos1 = this.Task.transform.position;
-        pos1.y = pos1.y + 120f;
-        target.position = pos1;
+        var busTargetPos = Task.transform.position;
+        busTargetPos.y = busTargetPos.y + 120f;
+        target.position = busTargetPos;
 
-        var pos2 = BusEvent.transform.position;
-        pos2 = pos1;
-        pos2.x = pos2.x - 65f;
-        BusEvent.transform.position = pos2;
+        var busEventPos = busTargetPos;
+        busEventPos.x = busEventPos.x - 65f;
+        BusEvent.transform.position = busEventPos;
         
-        var pos3 = Expresstarget.transform.position;
-        pos3 = pos1;
-        pos3.y = pos3.y + 166f;
-        Expresstarget.transform.position = pos3;
+        var expressTargetPos = busTargetPos;
+        expressTargetPos.y = expressTargetPos.y + 166f;
+        Expresstarget.transform.position = expressTargetPos;
         
-        var pos4 = ExpressCheckoutEvent.transform.position;
-        pos4 = pos3;
-        pos4.x = pos4.x - 65f;
-        ExpressCheckoutEvent.transform.position = pos4;
+        var expressEventPos = expressTargetPos;
+        expressEventPos.x = expressEventPos.x - 65f;
+        ExpressCheckoutEvent.transform.position = expressEventPos;
         
         // 收银台
-        var pos5 = FastTrackCashiertarget.transform.position;
-        pos5 = pos3;
-        pos5.y = pos5.y + 166f;
-        FastTrackCashiertarget.transform.position = pos5;
-        var pos6 = FastTrackCashierEvent.transform.position;
-        pos6 = pos5;
-        pos6.x = pos6.x - 65f;
-        FastTrackCashierEvent.transform.position = pos6;
+        var fastTrackTargetPos = expressTargetPos;
+        fastTrackTargetPos.y = fastTrackTargetPos.y + 166f;
+        FastTrackCashiertarget.transform.position = fastTrackTargetPos;
+        var fastTrackEventPos = fastTrackTargetPos;
+        fastTrackEventPos.x = fastTrackEventPos.x - 65f;
+        FastTrackCashierEvent.transform.position = fastTrackEventPos;
         
-        var pos7 = AdvertisementTarget.transform.position;
-        pos7 = pos5;
-        pos7.y = pos7.y + 166f;
-        AdvertisementTarget.transform.position = pos7;
-        var pos8 = AdvertisementEvent.transform.position;
-        pos8 = pos7;
-        pos8.x = pos8.x - 65f;
-        AdvertisementEvent.transform.position = pos8;
+        var advertisementTargetPos = fastTrackTargetPos;
+        advertisementTargetPos.y = advertisementTargetPos.y + 166f;
+        AdvertisementTarget.transform.position = advertisementTargetPos;
+        var advertisementEventPos = advertisementTargetPos;
+        advertisementEventPos.x = advertisementEventPos.x - 65f;
+        AdvertisementEvent.transform.position = advertisementEventPos;
     }
 
     /// <summary>
@@ -553,7 +539,6 @@ public class UI_MainMenu : MonoBehaviour
             GameData.instance.WriteADtime();
             int h = (int) time / 3600;
             int m = (int) (time - h * 3600) / 60;
-            int s = (int) time;
 
             DurationTime.text = string.Format("{0:D2}小时{1:D2}分钟", h, m);
             // Only the tick that lands exactly on zero resets adTimes to 1 and saves it. time
