@@ -173,9 +173,9 @@ public class UI_MainMenu : MonoBehaviour
     public Transform FastTrackCashiertarget;
     public Transform AdvertisementTarget;
 
-    private GameObject parentObj;
-    private GameObject childObj1;
-    private GameObject childObj2;
+    private GameObject taskParentObj;
+    private GameObject taskCompleteObj;
+    private GameObject taskImcompleteObj;
     
     private GameObject newCityParentObj;
     private GameObject newCityChildObj1;
@@ -310,9 +310,9 @@ public class UI_MainMenu : MonoBehaviour
         
         // GameObject.Find with a path needs BG/BT_Task and BG/BT_NewCity to be active in the
         // scene. Otherwise it returns null and the Find calls on their children throw.
-        parentObj = GameObject.Find("BG/BT_Task");
-        childObj1 = parentObj.transform.Find("complete").gameObject;
-        childObj2 = parentObj.transform.Find("imcomplete").gameObject;
+        taskParentObj = GameObject.Find("BG/BT_Task");
+        taskCompleteObj = taskParentObj.transform.Find("complete").gameObject;
+        taskImcompleteObj = taskParentObj.transform.Find("imcomplete").gameObject;
         
         
         NewCityParentObj = GameObject.Find("BG/BT_NewCity");
@@ -329,7 +329,7 @@ public class UI_MainMenu : MonoBehaviour
 
         DurationTime = haveAd.transform.Find("Time").GetComponent<Text>();
         
-        // Task1 runs after childObj1 and childObj2 are set up, because it switches them on.
+        // Task1 runs after taskCompleteObj and taskImcompleteObj are set, because it switches them.
         Task1();
         
         FixEventPos();
@@ -563,8 +563,8 @@ public class UI_MainMenu : MonoBehaviour
             case 0:
                 if (GameData.instance.itemCurrentLevel[0] >= 25)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
@@ -572,8 +572,8 @@ public class UI_MainMenu : MonoBehaviour
                 // ShopList must hold the indexed shop, here 0. Later cases read shops 1, 3 and 8.
                 if (MarketManager.Instance.ShopList[0].GetComponent<Shop>().GetShopCustomerNum() >= 20)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
@@ -581,200 +581,200 @@ public class UI_MainMenu : MonoBehaviour
             case 2:
                 if (GameData.instance.TrackNum >= 5)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 3:
                 if (ParkingData.parkingData.currentGrade >= 3)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 4:
                 if (GameData.instance.CounterNum >= 2)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 5:
                 if (GameData.instance.itemCurrentLevel[0] >= 50)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 6:
                 if (GameData.instance.itemCurrentLevel[1] >= 25)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 7:
                 if (ParkingData.parkingData.currentGrade >= 4)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 8:
                 if (MarketManager.Instance.ShopList[1].GetComponent<Shop>().GetShopCustomerNum() >= 50)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 9:
                 if (GameData.instance.itemCurrentLevel[0] >= 100)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 10:
                 if (MarketManager.Instance.ShopList[0].GetComponent<Shop>().GetShopCustomerNum() >= 500)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 11:
                 if (GameData.instance.CounterNum >= 3)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 12:
                 if (GameData.instance.TrackNum >= 20)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 13:
                 if (ParkingData.parkingData.currentGrade >= 6)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 14:
                 if (GameData.instance.Cash >= 250000000)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 15:
                 if (GameData.instance.itemCurrentLevel[2] >= 100)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 16:
                 if (GameData.instance.itemCurrentLevel[1] >= 200)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 17:
                 if (GameData.instance.itemCurrentLevel[0] >= 300)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 18:
                 if (GameData.instance.CounterNum >= 4)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 19:
                 if (GameData.instance.CityCounter >= 2)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 20:
                 if (GameData.instance.itemCurrentLevel[3] >= 200)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 21:
                 if (MarketManager.Instance.ShopList[3].GetComponent<Shop>().GetShopCustomerNum() >= 250)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 22:
                 if (GameData.instance.CounterNum >= 7)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 23:
                 if (GameData.instance.AreaServerdNum[0] >= 1000)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 24:
                 if (GameData.instance.AreaServerdNum[7] >= 100)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 25:
                 if (GameData.instance.TrackNum >= 50)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 26:
                 if (GameData.instance.CounterNum >= 5)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
@@ -782,96 +782,96 @@ public class UI_MainMenu : MonoBehaviour
             case 27:
                 if (GameData.instance.CityCounter >= 3)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 28:
                 if (GameData.instance.itemCurrentLevel[6] >= 300)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 29:
                 if (GameData.instance.itemCurrentLevel[5] >= 250)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 30:
                 if (MarketManager.Instance.ShopList[8].GetComponent<Shop>().GetShopCustomerNum() >= 250)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 31:
                 if (GameData.instance.itemCurrentLevel[1] >= 650)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 32:
                 if (GameData.instance.CityCounter >= 4)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 33:
                 if (GameData.instance.CounterNum >= 8)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 34:
                 if (GameData.instance.itemCurrentLevel[7] >= 400)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 35:
                 if (GameData.instance.CounterNum >= 9)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 36:
                 if (GameData.instance.itemCurrentLevel[8] >= 200)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 37:
                 if (GameData.instance.CityCounter >= 5)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
             case 38:
                 if (GameData.instance.CounterNum >= 10)
                 {
-                    childObj1.SetActive(true);
-                    childObj2.SetActive(false);
+                    taskCompleteObj.SetActive(true);
+                    taskImcompleteObj.SetActive(false);
                 }
 
                 break;
@@ -883,8 +883,8 @@ public class UI_MainMenu : MonoBehaviour
     /// </summary>
     public void OriginState()
     {
-        childObj1.SetActive(false);
-        childObj2.SetActive(true);
+        taskCompleteObj.SetActive(false);
+        taskImcompleteObj.SetActive(true);
     }
 
     public void Button1dis()
