@@ -107,11 +107,6 @@ public class UI_Office : MonoBehaviour {
         }
 
         transform.Find("Scroll View/Viewport/Content/grid11/logo").GetComponent<Image>().sprite = IconSprite[10];
-
-
-        int HH = System.DateTime.Now.Hour;
-        int MM = System.DateTime.Now.Minute;
-        int SS = System.DateTime.Now.Second;
     }
 
     void OnEnable()
@@ -189,12 +184,12 @@ public class UI_Office : MonoBehaviour {
                     // Capacity is base + (base / 20) * salary / 5, scaled by (1 + epicTimes[id +
                     // 1]). For the third slot with salary 10 and epic 0 this is 7.5 + 0.375 * 10 /
                     // 5 = 8.25.
-                    GameData.instance.CustomerCapacity[1] = (20 + 1 * GameData.instance.salaryNum[id - 1] / 5)* 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);      //8家店销量公式
+                    GameData.instance.CustomerCapacity[1] = (20 + 1 * GameData.instance.salaryNum[id - 1] / 5)* 1 * (1 + GameData.instance.epicTimes[id + 1]);      //8家店销量公式
 
                     // Profit is base * MapTimes[CityCounter - 1] * adTimes * (1 + epicTimes[18] *
                     // 0.01), truncated to a whole number. For example, 100 * 2 * 1 * 1.05 = 210.
                     // CityCounter must be at least 1.
-                    GameData.instance.AreaProfit[1] = BigInteger.Parse(((BigDecimal)15 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());       //8家店利润公式  
+                    GameData.instance.AreaProfit[1] = BigInteger.Parse(((BigDecimal)15 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());       //8家店利润公式  
                     break;
                 case 3:
                     Debug.Log("第三个专区收益：" + GameData.instance.AreaProfit[1] + " GameData.Instance.FirstOpenAd:" + GameData.Instance.FirstOpenAd);
@@ -207,53 +202,53 @@ public class UI_Office : MonoBehaviour {
                         UI_MainMenu.Instance.StartEvent4Delay();
                     }
 
-                    GameData.instance.CustomerCapacity[2] = (7.5f+ (7.5f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[2] = (7.5f+ (7.5f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[2] = BigInteger.Parse(((BigDecimal)100 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[2] = BigInteger.Parse(((BigDecimal)100 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 4:
-                    GameData.instance.CustomerCapacity[3] = (6 + (6f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[3] = (6 + (6f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[3] = BigInteger.Parse(((BigDecimal)500 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[3] = BigInteger.Parse(((BigDecimal)500 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 5:
-                    GameData.instance.CustomerCapacity[4] = (2.4f + (2.4f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[4] = (2.4f + (2.4f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[4] = BigInteger.Parse(((BigDecimal)25000 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[4] = BigInteger.Parse(((BigDecimal)25000 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 6:
-                    GameData.instance.CustomerCapacity[5] = (0.5f + (0.5f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[5] = (0.5f + (0.5f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[5] = BigInteger.Parse(((BigDecimal)500000 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[5] = BigInteger.Parse(((BigDecimal)500000 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 7:
-                    GameData.instance.CustomerCapacity[6] = (0.1f + (0.1f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[6] = (0.1f + (0.1f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[6] = BigInteger.Parse(((BigDecimal)900000000 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[6] = BigInteger.Parse(((BigDecimal)900000000 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 8:
-                    GameData.instance.CustomerCapacity[7] = (0.033333335f + (0.033333335f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[7] = (0.033333335f + (0.033333335f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[7] = BigInteger.Parse(((BigDecimal)500000000000000 * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[7] = BigInteger.Parse(((BigDecimal)500000000000000 * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 9:
-                    GameData.instance.CustomerCapacity[8] = (0.008333334f + (0.008333334f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[8] = (0.008333334f + (0.008333334f / 20) * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
                     // This base and the ones below are larger than long.MaxValue, so they are
                     // parsed from strings.
-                    GameData.instance.AreaProfit[8] = BigInteger.Parse(((BigDecimal)(BigInteger.Parse("250000000000000000000")) * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[8] = BigInteger.Parse(((BigDecimal)BigInteger.Parse("250000000000000000000") * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 10:
                     // From here on the salary coefficient is half the base, not base / 20 as in
                     // the cases above.
-                    GameData.instance.CustomerCapacity[9] = (0.004166667f + 0.0020833334f * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[9] = (0.004166667f + 0.0020833334f * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[9] = BigInteger.Parse(((BigDecimal)(BigInteger.Parse("8000000000000000000000")) * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[9] = BigInteger.Parse(((BigDecimal)BigInteger.Parse("8000000000000000000000") * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
                 case 11:
-                    GameData.instance.CustomerCapacity[10] = (0.0020833334f + 0.0010416667f * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + (float)GameData.instance.epicTimes[id + 1]);
+                    GameData.instance.CustomerCapacity[10] = (0.0020833334f + 0.0010416667f * GameData.instance.salaryNum[id - 1] / 5) * 1 * (1 + GameData.instance.epicTimes[id + 1]);
 
-                    GameData.instance.AreaProfit[10] = BigInteger.Parse(((BigDecimal)(BigInteger.Parse("800000000000000000000000000000")) * (BigDecimal)GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * (BigDecimal)GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
+                    GameData.instance.AreaProfit[10] = BigInteger.Parse(((BigDecimal)BigInteger.Parse("800000000000000000000000000000") * GameData.instance.MapTimes[GameData.instance.CityCounter - 1] * GameData.instance.adTimes * (1 + (BigDecimal)GameData.instance.epicTimes[18] * 0.01f)).GetWholePart().ToString());
                     break;
             }
      
