@@ -65,10 +65,7 @@ public class UI_Task : MonoBehaviour
         StartCoroutine(Init());
         TraversaTaskData();
 
-        if (value.ToString()!=null)
-        {
-            value = int.Parse(maxText.text);
-        }
+        value = int.Parse(maxText.text);
         // Fills the panel for the mission at index completeCount, so datalist has to be built
         // first.
         loadMissionData(GameData.instance.completeCount);
@@ -283,7 +280,7 @@ public class UI_Task : MonoBehaviour
             case 11:return minText.text = (GameData.instance.CounterNum > GameData.instance.CounterNum1) ? GameData.instance.CounterNum.ToString() : GameData.instance.CounterNum1.ToString();
             case 12:return minText.text = GameData.instance.TrackNum.ToString();
             case 13:return minText.text = (ParkingData.parkingData.currentGrade > GameData.instance.parkingGrade)? ParkingData.parkingData.currentGrade.ToString() : GameData.instance.parkingGrade.ToString();
-            case 14:return minText.text = GameData.instance.Cash.ToString().ToString();
+            case 14:return minText.text = GameData.instance.Cash.ToString();
             case 15:return minText.text = (GameData.instance.itemCurrentLevel[2] > GameData.instance.itemCurrentLevel1[2]) ? GameData.instance.itemCurrentLevel[2].ToString() : GameData.instance.itemCurrentLevel1[2].ToString();
             case 16:return minText.text = (GameData.instance.itemCurrentLevel[1] > GameData.instance.itemCurrentLevel1[1])?GameData.instance.itemCurrentLevel[1].ToString() : GameData.instance.itemCurrentLevel1[1].ToString();
             case 17:return minText.text = (GameData.instance.itemCurrentLevel[0] > GameData.instance.itemCurrentLevel1[0])?GameData.instance.itemCurrentLevel[0].ToString() : GameData.instance.itemCurrentLevel1[0].ToString();
